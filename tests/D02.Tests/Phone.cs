@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using System.IO.IsolatedStorage;
+using System.Linq;
+using System.Windows.Controls;
+using WindowsPhone;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace D02.Tests
+{
+    /// <summary>
+    /// Starts the app on the stand-in phone over an emptied isolated store, as each test needs.
+    /// </summary>
+    public static class Phone
+    {
+        public static Device Start()
+        {
+            using (IsolatedStorageFile iso = IsolatedStorageFile.GetUserStoreForApplication())
+            {
+                iso.Remove();
+            }
+            return Device.Start<App>();
+        }
+
+        /// <summary>
+        /// The captions of the tiles on the page shown, in order.
+        /// </summary>
+        public static List<string> Tiles(Device device)
+        {
+            return device.Elements().Select(item => item.Element).OfType<TextBlock>()
+                .Where(block => block.Name == null).Select(block => block.Text).ToList();
+        }
+    }
+}
