@@ -140,6 +140,7 @@ namespace D02
             Image image = sender as Image;
             if (image != null)
             {
+                e.Handled = true;
                 MessageBoxResult mr = MessageBox.Show("The story will be deleted. Are you sure?",
                     "Delete Story", MessageBoxButton.OKCancel);
                 if (mr == MessageBoxResult.OK)

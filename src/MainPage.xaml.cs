@@ -144,6 +144,7 @@ namespace D02
             Image image = sender as Image;
             if (image != null)
             {
+                e.Handled = true;
                 MessageBoxResult result = MessageBox.Show("The story will be deleted. Are you sure?", "Delete Story", MessageBoxButton.OKCancel);
                 if (result == MessageBoxResult.OK)
                 {

@@ -71,12 +71,12 @@ namespace D02
         {
             // Replaces Frames entirely; the file is expected to exist, because CreateStory always
             // writes it.
-            Frames = (List<Frame>)StorageHandler.Read(dirName + "\\Frames.xml", typeof(List<Frame>));
+            Frames = (List<Frame>)StorageHandler.Read(dirName + "//Frames.xml", typeof(List<Frame>));
         }
 
         public static void SaveFrame(string dirName)
         {
-            StorageHandler.Save(dirName + "\\Frames.xml", typeof(List<Frame>), GenerateFramesData());
+            StorageHandler.Save(dirName + "//Frames.xml", typeof(List<Frame>), GenerateFramesData());
         }
 
         /// <summary>

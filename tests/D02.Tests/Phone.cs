@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO.IsolatedStorage;
 using System.Linq;
+using System.Windows;
 using System.Windows.Controls;
 using WindowsPhone;
 using Xunit;
@@ -21,6 +22,32 @@ namespace D02.Tests
                 iso.Remove();
             }
             return Device.Start<App>();
+        }
+
+        /// <summary>
+        /// Answers every message box from now on; the list gets each box's caption and text.
+        /// </summary>
+        public static List<string> Answer(Device device, MessageBoxResult answer)
+        {
+            List<string> shown = new List<string>();
+            device.MessageBoxAnswer = (text, caption, button) =>
+            {
+                shown.Add(caption + ": " + text);
+                return answer;
+            };
+            return shown;
+        }
+
+        /// <summary>
+        /// Every file in the isolated store, folders' files as "folder/file".
+        /// </summary>
+        public static List<string> Files()
+        {
+            using (IsolatedStorageFile iso = IsolatedStorageFile.GetUserStoreForApplication())
+            {
+                return iso.GetFileNames("*").Concat(iso.GetDirectoryNames("*")
+                    .SelectMany(dir => iso.GetFileNames(dir + "/*").Select(file => dir + "/" + file))).ToList();
+            }
         }
 
         /// <summary>
