@@ -141,8 +141,8 @@ namespace D02
             if (image != null)
             {
                 e.Handled = true;
-                MessageBoxResult mr = MessageBox.Show("The story will be deleted. Are you sure?",
-                    "Delete Story", MessageBoxButton.OKCancel);
+                MessageBoxResult mr = MessageBox.Show("The frame will be deleted. Are you sure?",
+                    "Delete Frame", MessageBoxButton.OKCancel);
                 if (mr == MessageBoxResult.OK)
                 {
                     int deleteInd = Frame.GetDeleteID(image, wrapPanel);

@@ -107,7 +107,7 @@ namespace D02
                     Background = new SolidColorBrush(Color.FromArgb(221, 221, 221, 221))
                 };
 
-            SysData.CreateFrame("Hello frame", "SDD", 0, canvas);
+            SysData.CreateFrame("Hello frame", "SDD", SysData.Stories.Count - 1, canvas);
             
         }
 

@@ -3,6 +3,8 @@ using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
 using WindowsPhone;
 using Xunit;
 
@@ -48,6 +50,23 @@ namespace D02.Tests
                 return iso.GetFileNames("*").Concat(iso.GetDirectoryNames("*")
                     .SelectMany(dir => iso.GetFileNames(dir + "/*").Select(file => dir + "/" + file))).ToList();
             }
+        }
+
+        /// <summary>
+        /// The red of a picture's pixel: about 42 where the pencil drew, 255 where it is white.
+        /// </summary>
+        public static byte Red(ImageSource picture, int x, int y)
+        {
+            return ((BitmapSource)picture).Pixels.GetPixel(x, y).Red;
+        }
+
+        /// <summary>
+        /// The picture of the page's n-th tile that shows one.
+        /// </summary>
+        public static ImageSource Thumbnail(Device device, int n = 1)
+        {
+            return device.Elements().Select(item => item.Element).OfType<Image>()
+                .Where(image => (image.Source as BitmapSource)?.Pixels != null).ElementAt(n - 1).Source;
         }
 
         /// <summary>
