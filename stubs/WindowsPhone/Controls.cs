@@ -91,10 +91,11 @@ namespace System.Windows.Controls
         Horizontal
     }
 
-    public class Border : FrameworkElement
+    /// <summary>
+    /// Holds its one Child as a ContentControl holds its Content.
+    /// </summary>
+    public class Border : ContentControl
     {
-        private UIElement child;
-
         public Brush Background { get; set; }
 
         public Brush BorderBrush { get; set; }
@@ -105,15 +106,9 @@ namespace System.Windows.Controls
 
         public UIElement Child
         {
-            get { return child; }
-            set
-            {
-                child = value;
-                child.Parent = this;
-            }
+            get { return Content; }
+            set { Content = value; }
         }
-
-        internal override IEnumerable<UIElement> Visuals => child == null ? Enumerable.Empty<UIElement>() : new[] { child };
     }
 
     public class TextBlock : FrameworkElement

@@ -61,12 +61,12 @@ namespace D02.Tests
         }
 
         /// <summary>
-        /// The picture of the page's n-th tile that shows one.
+        /// The picture of the page's first tile that shows one.
         /// </summary>
-        public static ImageSource Thumbnail(Device device, int n = 1)
+        public static ImageSource Thumbnail(Device device)
         {
             return device.Elements().Select(item => item.Element).OfType<Image>()
-                .Where(image => (image.Source as BitmapSource)?.Pixels != null).ElementAt(n - 1).Source;
+                .Where(image => (image.Source as BitmapSource)?.Pixels != null).First().Source;
         }
 
         /// <summary>
