@@ -145,7 +145,8 @@ namespace System.Windows.Media.Imaging
                     }
                     if (child is Polyline line && line.Points.Count > 0)
                     {
-                        drawing.DrawPath(ToPath(line.Points), new SKPaint
+                        using (SKPath path = ToPath(line.Points))
+                        using (SKPaint paint = new SKPaint
                         {
                             Color = ToSkia(line.Stroke),
                             StrokeWidth = (float)line.StrokeThickness,
@@ -153,7 +154,10 @@ namespace System.Windows.Media.Imaging
                             StrokeCap = SKStrokeCap.Butt,
                             StrokeJoin = SKStrokeJoin.Round,
                             IsAntialias = true
-                        });
+                        })
+                        {
+                            drawing.DrawPath(path, paint);
+                        }
                     }
                 }
             }
