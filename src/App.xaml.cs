@@ -46,8 +46,7 @@ namespace D02
         // This code will not execute when the application is reactivated
         private void Application_Launching(object sender, LaunchingEventArgs e)
         {
-            // State is loaded only on launch; Activated leaves the static lists as they are, so
-            // they must still be in memory after reactivation.
+            // A tombstoned app loses these static lists; Activated reads them again.
             SysData.Stories = new List<Story>();
             SysData.Frames = new List<Frame>();
             SysData.ReadStory();
@@ -57,7 +56,16 @@ namespace D02
         // This code will not execute when the application is first launched
         private void Application_Activated(object sender, ActivatedEventArgs e)
         {
-            
+            // After a tombstone the static lists are unset: the stories are read again, with the
+            // frames of the story that State names while it is still listed, for PaintPage.
+            if (SysData.Stories == null)
+            {
+                SysData.Frames = new List<Frame>();
+                SysData.ReadStory();
+                object storyID;
+                if (PhoneApplicationService.Current.State.TryGetValue("storyID", out storyID) && (int)storyID < SysData.Stories.Count)
+                    SysData.ReadFrame(SysData.Stories[(int)storyID].Directory);
+            }
         }
 
         // Code to execute when the application is deactivated (sent to background)

@@ -74,13 +74,13 @@ namespace D02
 
         /// <summary>
         /// Returns true only when this call created the directory; an existing or empty name gives
-        /// false.
+        /// false, and a failure to create it throws.
         /// </summary>
         public static bool isDirectoryCreated(String directoryName)
         {
             try
             {
-                IsolatedStorageFile iso = IsolatedStorageFile.GetUserStoreForApplication();
+                using IsolatedStorageFile iso = IsolatedStorageFile.GetUserStoreForApplication();
 
                 // create directory if it doesn't exist
                 if (!String.IsNullOrEmpty(directoryName) && !iso.DirectoryExists(directoryName))
@@ -92,6 +92,7 @@ namespace D02
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
             return false;
 
@@ -102,8 +103,8 @@ namespace D02
             String path;
             Guid g = Guid.NewGuid();
             path = g.ToString();
-            // Retries with a new GUID until a directory is actually created, so the returned name
-            // is never one already in use.
+            // Retries with a new GUID while the name is already in use, so the returned name is
+            // never one already in use; a failure to create it throws.
             while (!isDirectoryCreated(path))
             {
                 path = Guid.NewGuid().ToString();
@@ -115,7 +116,7 @@ namespace D02
         {
             try
             {
-                IsolatedStorageFile iso = IsolatedStorageFile.GetUserStoreForApplication();
+                using IsolatedStorageFile iso = IsolatedStorageFile.GetUserStoreForApplication();
                 if (!String.IsNullOrEmpty(directoryName) && iso.DirectoryExists(directoryName))
                 {
                     iso.DeleteDirectory(directoryName);
@@ -132,7 +133,7 @@ namespace D02
         {
             try
             {
-                IsolatedStorageFile iso = IsolatedStorageFile.GetUserStoreForApplication();
+                using IsolatedStorageFile iso = IsolatedStorageFile.GetUserStoreForApplication();
                 if (!String.IsNullOrEmpty(path) && iso.FileExists(path))
                 {
                     iso.DeleteFile(path);

@@ -1,9 +1,10 @@
 // Stands in for the Windows Phone 8 device: it starts the app as the phone does and takes the person's
-// taps, typing, drags, slides, Back and answers to message boxes.
+// taps, typing, drags, slides, Back and answers to message boxes, and tombstones it.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -153,6 +154,39 @@ namespace WindowsPhone
                     PhoneApplicationService.Current.RaiseClosing();
                     Ended = true;
                 }
+            });
+        }
+
+        /// <summary>
+        /// The app is sent to the background and tombstoned, then brought back: Deactivated, the process
+        /// ends and its static fields with it, then a new App, Activated with State kept, and the page
+        /// shown before.
+        /// </summary>
+        public void Tombstone()
+        {
+            PhoneApplicationFrame frame = app.Frame;
+            IDictionary<string, object> state = PhoneApplicationService.Current.State;
+            Run(() =>
+            {
+                frame.Leave();
+                PhoneApplicationService.Current.RaiseDeactivated();
+            });
+            foreach (FieldInfo field in app.GetType().Assembly.GetTypes().SelectMany(type => type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
+            {
+                if (!field.IsLiteral && !field.IsInitOnly)
+                {
+                    field.SetValue(null, null);
+                }
+            }
+            Run(() =>
+            {
+                app = (Application)Activator.CreateInstance(app.GetType());
+                foreach (KeyValuePair<string, object> pair in state)
+                {
+                    PhoneApplicationService.Current.State[pair.Key] = pair.Value;
+                }
+                PhoneApplicationService.Current.RaiseActivated();
+                app.Frame.Restore(frame);
             });
         }
 

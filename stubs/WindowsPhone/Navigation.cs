@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
@@ -71,7 +72,8 @@ namespace Microsoft.Phone.Controls
     public class PhoneApplicationFrame : ContentControl
     {
         private static readonly XName xamlClass = XName.Get("Class", "http://schemas.microsoft.com/winfx/2006/xaml");
-        private readonly Stack<PhoneApplicationPage> backStack = new Stack<PhoneApplicationPage>();
+        private readonly Stack<(Uri Source, PhoneApplicationPage Page)> backStack = new Stack<(Uri Source, PhoneApplicationPage Page)>();
+        private Uri source;
 
         public PhoneApplicationFrame()
         {
@@ -87,20 +89,15 @@ namespace Microsoft.Phone.Controls
         /// </summary>
         public bool Navigate(Uri source)
         {
-            Assembly assembly = Application.Current.GetType().Assembly;
-            Uri markup = new Uri("/" + assembly.GetName().Name + ";component" + source.OriginalString, UriKind.Relative);
-            string className = MarkupLoader.Read(markup).Attribute(xamlClass).Value;
-            PhoneApplicationPage page = (PhoneApplicationPage)Activator.CreateInstance(assembly.GetType(className, true),
-                BindingFlags.DoNotWrapExceptions | BindingFlags.Public | BindingFlags.Instance, null, null, null);
-            page.NavigationService = new NavigationService(this);
+            PhoneApplicationPage page = Create(source);
             NavigationEventArgs args = new NavigationEventArgs(source);
             PhoneApplicationPage left = Content as PhoneApplicationPage;
             if (left != null)
             {
                 left.OnNavigatedFrom(args);
-                backStack.Push(left);
+                backStack.Push((this.source, left));
             }
-            Show(page, args);
+            Show(source, page, args);
             return true;
         }
 
@@ -122,12 +119,46 @@ namespace Microsoft.Phone.Controls
             }
             NavigationEventArgs args = new NavigationEventArgs(null);
             shown.OnNavigatedFrom(args);
-            Show(backStack.Pop(), args);
+            (Uri Source, PhoneApplicationPage Page) back = backStack.Pop();
+            Show(back.Source, back.Page ?? Create(back.Source), args);
             return true;
         }
 
-        private void Show(PhoneApplicationPage page, NavigationEventArgs args)
+        /// <summary>
+        /// The app is sent to the background: the page shown is left.
+        /// </summary>
+        internal void Leave()
         {
+            ((PhoneApplicationPage)Content).OnNavigatedFrom(new NavigationEventArgs(null));
+        }
+
+        /// <summary>
+        /// After a tombstone: shows a new instance of the page the old frame showed; the pages behind it
+        /// are made anew when Back reaches them.
+        /// </summary>
+        internal void Restore(PhoneApplicationFrame tombstoned)
+        {
+            foreach ((Uri Source, PhoneApplicationPage Page) back in tombstoned.backStack.Reverse())
+            {
+                backStack.Push((back.Source, null));
+            }
+            Navigate(tombstoned.source);
+        }
+
+        private PhoneApplicationPage Create(Uri source)
+        {
+            Assembly assembly = Application.Current.GetType().Assembly;
+            Uri markup = new Uri("/" + assembly.GetName().Name + ";component" + source.OriginalString, UriKind.Relative);
+            string className = MarkupLoader.Read(markup).Attribute(xamlClass).Value;
+            PhoneApplicationPage page = (PhoneApplicationPage)Activator.CreateInstance(assembly.GetType(className, true),
+                BindingFlags.DoNotWrapExceptions | BindingFlags.Public | BindingFlags.Instance, null, null, null);
+            page.NavigationService = new NavigationService(this);
+            return page;
+        }
+
+        private void Show(Uri source, PhoneApplicationPage page, NavigationEventArgs args)
+        {
+            this.source = source;
             Content = page;
             page.OnNavigatedTo(args);
             Navigated?.Invoke(this, args);

@@ -37,6 +37,16 @@ namespace Microsoft.Phone.Shell
         {
             Closing?.Invoke(this, new ClosingEventArgs());
         }
+
+        internal void RaiseActivated()
+        {
+            Activated?.Invoke(this, new ActivatedEventArgs());
+        }
+
+        internal void RaiseDeactivated()
+        {
+            Deactivated?.Invoke(this, new DeactivatedEventArgs());
+        }
     }
 
     public enum IdleDetectionMode

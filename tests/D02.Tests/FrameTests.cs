@@ -96,6 +96,7 @@ namespace D02.Tests
             Device device = StartOnStory("First", "Second");
 
             device.Tap("Second");
+            device.Tombstone();
             Assert.Equal("Second", ((TextBox)device.Find("PageTitle")).Text);
             device.Type("PageTitle", "Renamed");
 

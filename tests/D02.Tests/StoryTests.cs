@@ -83,6 +83,9 @@ namespace D02.Tests
             Assert.Equal(new[] { "Delete Story: The story will be deleted. Are you sure?" }, shown);
             Assert.Equal(new[] { "Untitled", "New Story" }, Phone.Tiles(device));
             Assert.Equal(new[] { "Stories.xml", SysData.Stories[0].Directory + "/Frames.xml" }, Phone.Files());
+            device.Tombstone();
+            Assert.Equal(new[] { "Untitled", "New Story" }, Phone.Tiles(device));
+            device.Tap("Image_Trash");
             device.Tap("delete.png");
             Assert.IsType<MainPage>(device.Page);
             Assert.Equal(new[] { "Stories.xml" }, Phone.Files());
