@@ -9,6 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
+using System.Windows.Navigation;
 using System.Xml.Linq;
 using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
@@ -168,7 +169,7 @@ namespace WindowsPhone
             IDictionary<string, object> state = PhoneApplicationService.Current.State;
             Run(() =>
             {
-                frame.Leave();
+                Page.OnNavigatedFrom(new NavigationEventArgs(null));
                 PhoneApplicationService.Current.RaiseDeactivated();
             });
             foreach (FieldInfo field in app.GetType().Assembly.GetTypes().SelectMany(type => type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))

@@ -125,14 +125,6 @@ namespace Microsoft.Phone.Controls
         }
 
         /// <summary>
-        /// The app is sent to the background: the page shown is left.
-        /// </summary>
-        internal void Leave()
-        {
-            ((PhoneApplicationPage)Content).OnNavigatedFrom(new NavigationEventArgs(null));
-        }
-
-        /// <summary>
         /// After a tombstone: shows a new instance of the page the old frame showed; the pages behind it
         /// are made anew when Back reaches them.
         /// </summary>
