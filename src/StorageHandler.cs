@@ -100,9 +100,7 @@ namespace D02
 
         public static String CreateRandomDirectory()
         {
-            String path;
-            Guid g = Guid.NewGuid();
-            path = g.ToString();
+            String path = Guid.NewGuid().ToString();
             // Retries with a new GUID while the name is already in use, so the returned name is
             // never one already in use; a failure to create it throws.
             while (!isDirectoryCreated(path))

@@ -180,9 +180,8 @@ namespace D02
             return image;
         }
 
-        public static bool isImageSaved(string path, Canvas canvas, bool isReplace)
+        public static bool isImageSaved(string filePath, Canvas canvas, bool isReplace)
         {
-            string filePath = path;
             using (IsolatedStorageFile isoFile = IsolatedStorageFile.GetUserStoreForApplication())
             {
                 if (isoFile.FileExists(filePath))
@@ -201,7 +200,6 @@ namespace D02
                         return false;
                     }
                 }
-                Uri uri = new Uri(filePath, UriKind.Relative);
                 WriteableBitmap bitmap = new WriteableBitmap(canvas, null);
                 IsolatedStorageFileStream isoStream = isoFile.CreateFile(filePath);
                 // Full image at the canvas pixel size and JPEG quality 85.
