@@ -53,19 +53,19 @@ namespace D02
             {
                 Width = 200,
                 Height = 200,
-                Background = new SolidColorBrush(Color.FromArgb(255, 255, 255, 255)),
+                Background = new SolidColorBrush(Colors.White),
                 BorderThickness = new Thickness(4),
                 CornerRadius = new CornerRadius(10),
                 Margin = new Thickness(6)
             };
 
-            border.BorderBrush = new SolidColorBrush(Color.FromArgb(255, 128, 128, 128));
+            border.BorderBrush = new SolidColorBrush(Colors.Gray);
             TextBlock tb = new TextBlock()
             {
                 Width = 175,
                 Height = 45,
                 FontSize = 24,
-                Foreground = new SolidColorBrush(Color.FromArgb(255, 255, 255, 255)),
+                Foreground = new SolidColorBrush(Colors.White),
                 TextAlignment = TextAlignment.Center,
                 Margin = new Thickness(0, -45, 0, 0),
                 Text = caption,
@@ -77,7 +77,7 @@ namespace D02
                 Height = 50,
                 Margin = new Thickness(0, -50, 0, 0),
 
-                Background = new SolidColorBrush(Color.FromArgb(255, 0, 0, 0)),
+                Background = new SolidColorBrush(Colors.Black),
                 Opacity = 0.3
 
             };

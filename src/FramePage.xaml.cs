@@ -54,7 +54,7 @@ namespace D02
                         {
                             Width = 450,
                             Height = 450,
-                            Background = new SolidColorBrush(Color.FromArgb(255, 255, 255, 255))
+                            Background = new SolidColorBrush(Colors.White)
                         };
                         // CreateFrame appends to SysData.Frames, so the new frame's index is the
                         // old count, which is the tapped tile's index and is passed on as frameID.

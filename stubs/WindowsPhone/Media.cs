@@ -27,6 +27,10 @@ namespace System.Windows.Media
     {
         public static Color White => Color.FromArgb(255, 255, 255, 255);
 
+        public static Color Black => Color.FromArgb(255, 0, 0, 0);
+
+        public static Color Gray => Color.FromArgb(255, 128, 128, 128);
+
         public static Color Transparent => Color.FromArgb(0, 255, 255, 255);
     }
 
