@@ -148,7 +148,7 @@ namespace D02
                 Border border = wrapPanel.Children.ElementAt(i) as Border;
                 StackPanel stackPanel = border.Child as StackPanel;
                 
-                if (image.Equals(stackPanel.Children.ElementAt(stackPanel.Children.Count - 1) as Image))
+                if (image.Equals(stackPanel.Children.ElementAt(stackPanel.Children.Count - 1)))
                 {
                     return i;
                 }
